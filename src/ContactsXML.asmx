@@ -1,0 +1,1 @@
+<%@ WebService Class="Priveren.Web.Client.ContactsXML" Language="C#" %>

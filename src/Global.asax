@@ -1,0 +1,1 @@
+<%@ Application Inherits="Priveren.Web.Client.Global" Language="C#" %>
