@@ -8,6 +8,7 @@ SITE=$PWD/site
 rm -rf "$SITE"
 dotnet build src -c Release -o "$SITE/bin" -nologo -v q
 (cd src && find . \( -name '*.aspx' -o -name '*.asmx' -o -name '*.asax' -o -name Web.config \) -not -path './bin/*' -not -path './obj/*' -exec cp --parents {} "$SITE" \;)
+cp example/*.aspx "$SITE"
 mkdir -p "$SITE/nginx"
 cat > "$SITE/nginx/nginx.conf" <<EOF
 daemon off;

@@ -8,8 +8,8 @@ using Priveren.Web.Resources;
 namespace Priveren.Web.Client
 {
 	/// <summary>
-	/// Builds the pager as one full-width row: the page count on the left, the First, Previous,
-	/// Next and Last buttons in the centre, then the page selector and a pager panel on the right.
+	/// Builds the pager as one full-width row: "Page &lt;selector&gt; of &lt;count&gt;" on the left,
+	/// the First, Previous, Next and Last buttons in the centre, then a pager panel on the right.
 	/// </summary>
 	public class DefaultPagerLayout : ITemplate
 	{
@@ -19,6 +19,8 @@ namespace Priveren.Web.Client
 		ImageLinkButton Previous;
 		Panel Pager;
 		Label  PageCount;
+		Label lblPage;
+		Label lblOf;
 		DropDownList PageSelector;
 
 		/// <summary>
@@ -33,6 +35,8 @@ namespace Priveren.Web.Client
 			Previous= new ImageLinkButton  ();
 			this.Pager = new Panel();
 			PageCount  = new Label  ();
+			lblPage = new Label();
+			lblOf = new Label();
 			PageSelector= new DropDownList();
 
 			Next.ID = "Next";
@@ -50,6 +54,11 @@ namespace Priveren.Web.Client
 			Pager.ID = "Pager";
 			PageCount.ID = "PageCount";
 			PageSelector.ID = "PageSelector";
+			PageSelector.AutoPostBack = true;
+			lblPage.ID = "lblPage";
+			lblPage.Text = ResourceText.GetString("lblPage");
+			lblOf.ID = "lblOf";
+			lblOf.Text = ResourceText.GetString("lblOf");
 		}
 
         public void InstantiateIn(Control control) 
@@ -67,6 +76,12 @@ namespace Priveren.Web.Client
 			TableCell c = new TableCell();
 			
 			c.HorizontalAlign = HorizontalAlign.Left;
+			c.Controls.Add(lblPage);
+			c.Controls.Add(new LiteralControl("&nbsp;"));
+			c.Controls.Add(PageSelector);
+			c.Controls.Add(new LiteralControl("&nbsp;"));
+			c.Controls.Add(lblOf);
+			c.Controls.Add(new LiteralControl("&nbsp;"));
 			c.Controls.Add(PageCount);
 			r.Cells.Add(c);
 
@@ -76,11 +91,6 @@ namespace Priveren.Web.Client
 			c.Controls.Add(Previous);
 			c.Controls.Add(Next);
 			c.Controls.Add(Last);
-			r.Cells.Add(c);
-
-			c = new TableCell();
-			c.HorizontalAlign = HorizontalAlign.Right;
-			c.Controls.Add(PageSelector);
 			r.Cells.Add(c);
 
 			c = new TableCell();

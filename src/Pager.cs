@@ -418,11 +418,8 @@ namespace Priveren.Web.Client
 				}
 			}
 
-			//Page count visible?
-			if(this.IsPageCountVisible)
-			{
-				this.GeneratePageCount();	
-			}
+			//Page count, hidden by GeneratePageCount when not visible
+			this.GeneratePageCount();	
 			//Pagers visible
 			if(this.IsPagerVisible)
 			{
@@ -698,9 +695,10 @@ namespace Priveren.Web.Client
 			System.Web.UI.WebControls.DropDownList thisDrop = (System.Web.UI.WebControls.DropDownList)sender;
 			if(thisDrop != null)
 			{
-				// The selected value is the 1-based page number text written by
-				// GeneratePageSelector.
-				this.GoToPage(int.Parse(thisDrop.SelectedValue));
+				// The posted value is the 1-based page number text written by
+				// GeneratePageSelector. SelectedValue is not read, since a rebuild of the list
+				// during Load resets it to the current page.
+				this.GoToPage(int.Parse(Page.Request.Form[thisDrop.UniqueID]));
 			}
 		}
 		//End Impl
