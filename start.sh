@@ -6,9 +6,13 @@ cd "$(dirname "$0")"
 PORT=${PORT:-8080}
 SITE=$PWD/site
 rm -rf "$SITE"
-dotnet build src -c Release -o "$SITE/bin" -nologo -v q
+# The stand-ins of stubs/ and, through their reference, the site of src/
+dotnet build stubs -c Release -o "$SITE/bin" -nologo -v q
 (cd src && find . \( -name '*.aspx' -o -name '*.asmx' -o -name '*.asax' -o -name Web.config \) -not -path './bin/*' -not -path './obj/*' -exec cp --parents {} "$SITE" \;)
 cp example/*.aspx "$SITE"
+cp stubs/*.aspx "$SITE"
+mkdir "$SITE/App_Data"
+cp stubs/Contacts.xml "$SITE/App_Data"
 mkdir -p "$SITE/nginx"
 cat > "$SITE/nginx/nginx.conf" <<EOF
 daemon off;
