@@ -48,7 +48,7 @@ fastcgi-mono-server4 /applications=/:"$SITE" /socket=unix:"$SITE/nginx/fastcgi.s
 MONO_PID=$!
 nginx -p "$SITE/nginx" -c nginx.conf &
 NGINX_PID=$!
-trap 'kill $NGINX_PID $MONO_PID 2>/dev/null' EXIT
+trap 'kill $NGINX_PID $MONO_PID 2>/dev/null; wait' EXIT
 trap 'exit 143' INT TERM
 echo "Serving http://127.0.0.1:$PORT/"
 wait -n

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
-using System.Text.RegularExpressions;
 using System.Xml;
 using Xunit;
 
@@ -28,13 +27,7 @@ namespace Priveren.Web.Client.Tests
 		{
 			HttpClient client = _site.NewClient();
 			string page = client.GetStringAsync("SignIn.aspx").Result;
-			Dictionary<string, string> form = new Dictionary<string, string>();
-			foreach (Match m in Regex.Matches(page, "name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
-				form[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
-			form["UserName"] = name;
-			form["UserRoles"] = "Admin|User";
-			form["SignInButton"] = "Sign in";
-			client.PostAsync("SignIn.aspx", new FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode();
+			SiteFixture.PostBack(client, "SignIn.aspx", page, "", "UserName", name, "UserRoles", "Admin|User", "SignInButton", "Sign in");
 			return client;
 		}
 

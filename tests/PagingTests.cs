@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -25,17 +24,6 @@ namespace Priveren.Web.Client.Tests
 			return string.Join(",", Regex.Matches(html, @"<td>Row (\d+)</td>").Cast<Match>().Select(m => m.Groups[1].Value));
 		}
 
-		private static string PostBack(HttpClient client, string url, string html, string target, params string[] fields)
-		{
-			Dictionary<string, string> form = new Dictionary<string, string>();
-			foreach (Match m in Regex.Matches(html, "name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
-				form[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
-			form["__EVENTTARGET"] = target;
-			for (int i = 0; i < fields.Length; i += 2)
-				form[fields[i]] = fields[i + 1];
-			return client.PostAsync(url, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
-		}
-
 		[Fact]
 		public void EveryControlOfThePagerShowsTheRightRows()
 		{
@@ -46,15 +34,15 @@ namespace Priveren.Web.Client.Tests
 			Assert.Contains("<span id=\"Pager1_Page_lblPage\">Page</span>", first);
 			Assert.Contains("<span id=\"Pager1_Page_PageCount\">3</span>", first);
 
-			string next = PostBack(client, url, first, "Pager1$Page$Next", "scrollTop", "240");
+			string next = SiteFixture.PostBack(client, url, first, "Pager1$Page$Next", "scrollTop", "240");
 			Assert.Equal("11,12,13,14,15,16,17,18,19,20", Rows(next));
 			Assert.Contains("<input name=\"scrollTop\" id=\"scrollTop\" type=\"hidden\" value=\"240\" />", next);
 			Assert.Contains("document.Form1.scrollTop.value = scrollY;", next);
 
-			Assert.Equal("21,22,23", Rows(PostBack(client, url, next, "Pager1$Page$3")));
-			Assert.Equal("21,22,23", Rows(PostBack(client, url, first, "Pager1$Page$PageSelector", "Pager1$Page$PageSelector", "3")));
-			Assert.Equal("21,22,23", Rows(PostBack(client, url, first, "Pager1$Page$Last")));
-			Assert.Equal("9,8,7,6,5,4,3,23,22,21", Rows(PostBack(client, url, PostBack(client, url, first, "Grid1$ctl00$ctl01"), "Grid1$ctl00$ctl01")));
+			Assert.Equal("21,22,23", Rows(SiteFixture.PostBack(client, url, next, "Pager1$Page$3")));
+			Assert.Equal("21,22,23", Rows(SiteFixture.PostBack(client, url, first, "Pager1$Page$PageSelector", "Pager1$Page$PageSelector", "3")));
+			Assert.Equal("21,22,23", Rows(SiteFixture.PostBack(client, url, first, "Pager1$Page$Last")));
+			Assert.Equal("9,8,7,6,5,4,3,23,22,21", Rows(SiteFixture.PostBack(client, url, SiteFixture.PostBack(client, url, first, "Grid1$ctl00$ctl01"), "Grid1$ctl00$ctl01")));
 		}
 
 		[Fact]
@@ -69,7 +57,7 @@ namespace Priveren.Web.Client.Tests
 			string first = client.GetStringAsync("Paging.aspx?rows=23").Result;
 			Assert.DoesNotContain("Pager1_Page_First", first);
 			Assert.DoesNotContain("Pager1_Page_Previous", first);
-			string last = PostBack(client, "Paging.aspx?rows=23", first, "Pager1$Page$Last");
+			string last = SiteFixture.PostBack(client, "Paging.aspx?rows=23", first, "Pager1$Page$Last");
 			Assert.Contains("Pager1_Page_Previous", last);
 			Assert.DoesNotContain("Pager1_Page_Next", last);
 			Assert.DoesNotContain("Pager1_Page_Last", last);

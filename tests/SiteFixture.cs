@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -57,6 +59,20 @@ namespace Priveren.Web.Client.Tests
 		public HttpClient NewClient()
 		{
 			return new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(BaseUrl) };
+		}
+
+		/// <summary>
+		/// Posts the page back as a browser would, with its hidden fields and the given name-value pairs.
+		/// </summary>
+		public static string PostBack(HttpClient client, string url, string html, string target, params string[] fields)
+		{
+			Dictionary<string, string> form = new Dictionary<string, string>();
+			foreach (Match m in Regex.Matches(html, "name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+				form[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
+			form["__EVENTTARGET"] = target;
+			for (int i = 0; i < fields.Length; i += 2)
+				form[fields[i]] = fields[i + 1];
+			return client.PostAsync(url, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
 		}
 
 		public void Dispose()
