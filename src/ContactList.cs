@@ -152,7 +152,11 @@ namespace Priveren.Web.Client
 				for(int c=0 ; c<alContacts.Count; c++)
 				{
 					ContactInfo cItem = (ContactInfo)alContacts[c];
-					if (string.Compare(resp.Name, cItem.displayname, true) == 0 && ((cItem.emailaddress).ToLower() == Utility.RefineEmailAddress((resp.Address).ToLower())))
+					// Listed contacts hold HTML-encoded text when HTMLEncode is on, so it is decoded
+					// before the compare.
+					string sItemName = _bHTMLEncode ? HttpUtility.HtmlDecode(cItem.displayname) : cItem.displayname;
+					string sItemAddress = _bHTMLEncode ? HttpUtility.HtmlDecode(cItem.emailaddress) : cItem.emailaddress;
+					if (string.Compare(resp.Name, sItemName, true) == 0 && ((sItemAddress).ToLower() == Utility.RefineEmailAddress((resp.Address).ToLower())))
 					{
 						bIsInList = true;
 						break;

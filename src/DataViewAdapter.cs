@@ -22,10 +22,10 @@ namespace Priveren.Web.Client
 		{
 			get
 			{
-				// Counts the rows of the underlying table, not the rows the view shows, so a view
-				// filter does not reduce this number.
+				// Counts the rows the view shows, so a view filter or deleted rows reduce this
+				// number, as GetPagedData reads the view.
 				if (_view != null)
-					return _view.Table.Rows.Count;
+					return _view.Count;
 				return 0;		
 			}
 		}

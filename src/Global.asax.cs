@@ -42,7 +42,7 @@ namespace Priveren.Web.Client
 		/// <summary>
 		/// The language is chosen per request: the CulturePref cookie wins, then the
 		/// DefaultLanguage setting, then en-US if reading the setting throws. A name that is not a
-		/// valid culture makes CreateSpecificCulture throw ArgumentException.
+		/// valid culture, such as a mistyped cookie, gives en-US too.
 		/// </summary>
 		protected void Application_BeginRequest(Object sender, EventArgs e)
 		{
@@ -65,7 +65,14 @@ namespace Priveren.Web.Client
 				}
 			}
 
-			System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture(defaultLanguage);
+			try
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture(defaultLanguage);
+			}
+			catch(ArgumentException)
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
+			}
 			// The UI culture follows the same choice, so resource lookups and number and date
 			// formatting use one language.
 			System.Threading.Thread.CurrentThread.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentCulture;			
@@ -145,6 +152,11 @@ namespace Priveren.Web.Client
 					Session["LastException"] = except;
 					Server.Transfer("Error.aspx");
 				}
+			}
+			catch(ThreadAbortException)
+			{
+				// Server.Transfer ends the response by aborting the thread, which is not a failure.
+				throw;
 			}
 			catch(Exception)
 			{

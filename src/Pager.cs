@@ -249,12 +249,6 @@ namespace Priveren.Web.Client
 				{					
 					this.PageSelectorHolder.Items.Add(string.Format("{0}",i + 1));					
 				}
-				// Pulls the page back if the total shrank. Example: page 5 with only 3 pages left
-				// becomes page 3. This clamp happens before BindParent reads CurrentPage.
-				if(this.TotalPagesToShow < this.CurrentPage)
-				{
-					this.CurrentPage = this.TotalPagesToShow;
-				}
 				this.PageSelectorHolder.SelectedIndex = this.CurrentPage - 1;
 			}
 		}
@@ -336,6 +330,14 @@ namespace Priveren.Web.Client
 
 		private void ApplyDataSensitivityRules()
 		{
+			// Pulls the page back if the total shrank, but not below page 1. Example: page 5 with
+			// only 3 pages left becomes page 3. This clamp happens before BindParent reads
+			// CurrentPage.
+			if(this.TotalPagesToShow < this.CurrentPage)
+			{
+				this.CurrentPage = System.Math.Max(this.TotalPagesToShow, 1);
+			}
+
 			if (FirstButton != null)
 			{
 				// Disabling the button and making the client onclick return false both keep page 1
@@ -409,8 +411,7 @@ namespace Priveren.Web.Client
 		
 			if(PageSelectorHolder != null)
 			{				
-				// The selector is rebuilt only while it is shown, so its clamp of CurrentPage runs
-				// only then.
+				// The selector is rebuilt only while it is shown.
 				PageSelectorHolder.Visible = this.IsPageSelectorVisible;
 				if(this.IsPageSelectorVisible)
 				{

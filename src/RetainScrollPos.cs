@@ -11,7 +11,7 @@ namespace Priveren.Web.Client
 	/// on scroll, click and keypress, then scrolls back to the saved offsets on load after a
 	/// postback.
 	/// </summary>
-	public class RetainScrollPos : Control
+	public class RetainScrollPos : Control, INamingContainer
 	{
 		public RetainScrollPos()
 		{
@@ -78,6 +78,8 @@ namespace Priveren.Web.Client
 			// Registered under a fixed key, so a second instance on the same page does not emit
 			// the script twice.
 			Page.RegisterStartupScript("RetainScrollPosScript", sbScroll.ToString());
+
+			base.OnInit(e);
 		}
 
 		protected override void Render(HtmlTextWriter htwWriter)

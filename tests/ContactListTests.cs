@@ -103,6 +103,8 @@ namespace Priveren.Web.Client.Tests
 			list.HTMLEncode = false;
 			Assert.Equal("1 Ann & Co ann&co@example.org M; 0 Bob bob@example.org M; ", Rows(list.GetContacts(1, 3, 0)));
 			Assert.Equal("1 Ann & Co ann&co@example.org C; 0 Bob bob@example.org M; ", Rows(list.GetContacts(1, 3, 1)));
+			list.HTMLEncode = true;
+			Assert.Equal("1 Ann &amp; Co ann&amp;co@example.org M; 0 Bob bob@example.org M; ", Rows(list.GetContacts(1, 3, 0)));
 		}
 
 		[Fact]

@@ -43,7 +43,8 @@ namespace Priveren.Web.Client.Tests
 			Assert.Equal("1,2", Numbers(adapter.GetPagedData(1, 2)));
 
 			view.RowFilter = "Number > 20";
-			Assert.Equal(23, adapter.TotalCount);
+			Assert.Equal(3, adapter.TotalCount);
+			Assert.Equal("21,22,23", Numbers(adapter.GetPagedData(1, 10)));
 		}
 
 		[Fact]

@@ -34,10 +34,10 @@ namespace Priveren.Web.Client.Tests
 			Assert.Contains("<span id=\"Pager1_Page_lblPage\">Page</span>", first);
 			Assert.Contains("<span id=\"Pager1_Page_PageCount\">3</span>", first);
 
-			string next = SiteFixture.PostBack(client, url, first, "Pager1$Page$Next", "scrollTop", "240");
+			string next = SiteFixture.PostBack(client, url, first, "Pager1$Page$Next", "RetainScrollPos1$scrollTop", "240");
 			Assert.Equal("11,12,13,14,15,16,17,18,19,20", Rows(next));
-			Assert.Contains("<input name=\"scrollTop\" id=\"scrollTop\" type=\"hidden\" value=\"240\" />", next);
-			Assert.Contains("document.Form1.scrollTop.value = scrollY;", next);
+			Assert.Contains("<input name=\"RetainScrollPos1$scrollTop\" id=\"RetainScrollPos1_scrollTop\" type=\"hidden\" value=\"240\" />", next);
+			Assert.Contains("document.Form1.RetainScrollPos1_scrollTop.value = scrollY;", next);
 
 			Assert.Equal("21,22,23", Rows(SiteFixture.PostBack(client, url, next, "Pager1$Page$3")));
 			Assert.Equal("21,22,23", Rows(SiteFixture.PostBack(client, url, first, "Pager1$Page$PageSelector", "Pager1$Page$PageSelector", "3")));
@@ -61,6 +61,10 @@ namespace Priveren.Web.Client.Tests
 			Assert.Contains("Pager1_Page_Previous", last);
 			Assert.DoesNotContain("Pager1_Page_Next", last);
 			Assert.DoesNotContain("Pager1_Page_Last", last);
+			Assert.Equal("1,2,3,4,5", Rows(SiteFixture.PostBack(client, "Paging.aspx?rows=5", last, "")));
+
+			string none = client.GetStringAsync("Paging.aspx?rows=0").Result;
+			Assert.DoesNotMatch("Pager1_Page_-?\\d", none);
 		}
 
 		[Fact]
@@ -72,6 +76,10 @@ namespace Priveren.Web.Client.Tests
 			string german = client.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
 			Assert.Contains(">Seite</span>", german);
 			Assert.Contains(">Weiter</a>", german);
+
+			request = new HttpRequestMessage(HttpMethod.Get, "Paging.aspx?rows=23");
+			request.Headers.Add("Cookie", "CulturePref=xx-nowhere");
+			Assert.Contains(">Next</a>", client.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
 		}
 
 		[Fact]
