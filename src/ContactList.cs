@@ -135,9 +135,7 @@ namespace Priveren.Web.Client
 						else
 							id = count--;
 		
-						ContactInfo ci = new ContactInfo(id.ToString(),item.DisplayName,sEmailAddress,sType,lFolderID.ToString(),_bHTMLEncode);
-						alContacts.Add(ci);
-						ci = null;
+						alContacts.Add(new ContactInfo(id.ToString(),item.DisplayName,sEmailAddress,sType,lFolderID.ToString(),_bHTMLEncode));
 					}
 				}
 			}
@@ -156,7 +154,7 @@ namespace Priveren.Web.Client
 					// before the compare.
 					string sItemName = _bHTMLEncode ? HttpUtility.HtmlDecode(cItem.displayname) : cItem.displayname;
 					string sItemAddress = _bHTMLEncode ? HttpUtility.HtmlDecode(cItem.emailaddress) : cItem.emailaddress;
-					if (string.Compare(resp.Name, sItemName, true) == 0 && ((sItemAddress).ToLower() == Utility.RefineEmailAddress((resp.Address).ToLower())))
+					if (string.Compare(resp.Name, sItemName, true) == 0 && (sItemAddress.ToLower() == Utility.RefineEmailAddress(resp.Address.ToLower())))
 					{
 						bIsInList = true;
 						break;
@@ -165,9 +163,7 @@ namespace Priveren.Web.Client
 
 				if (!bIsInList)
 				{
-					ContactInfo ciAdd = new ContactInfo("0", resp.Name, resp.Address, "M" , "0", _bHTMLEncode);
-					alContacts.Add(ciAdd);
-					ciAdd = null;
+					alContacts.Add(new ContactInfo("0", resp.Name, resp.Address, "M" , "0", _bHTMLEncode));
 				}
 			}
 			return alContacts;
@@ -185,7 +181,7 @@ namespace Priveren.Web.Client
 			if (alContactsInGroup == null || alContactsInGroup.Count == 0) return false;
 			foreach(WgsRecipient resp in alContactsInGroup) 
 			{
-				if (string.Compare(resp.Name, sDisplayName, true) == 0 && (Utility.RefineEmailAddress((resp.Address).ToLower()) == sEmailAddress.ToLower()))
+				if (string.Compare(resp.Name, sDisplayName, true) == 0 && (Utility.RefineEmailAddress(resp.Address.ToLower()) == sEmailAddress.ToLower()))
 					return true;
 			}
 			return false;

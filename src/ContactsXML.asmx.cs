@@ -57,11 +57,8 @@ namespace Priveren.Web.Client
 			// The session must already hold a "contactSource" of type IContactSource. An object of
 			// another type makes this cast throw.
 			contList.ContactSource = (Priveren.Web.Mail.IContactSource)Session["contactSource"];
-			
-			ArrayList Contacts = new ArrayList();
-			Contacts = contList.GetContacts(lFolderID, lGroupID, lContactsOnly);
 
-			return Contacts;
+			return contList.GetContacts(lFolderID, lGroupID, lContactsOnly);
 		}
 	}
 }

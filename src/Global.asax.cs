@@ -138,10 +138,9 @@ namespace Priveren.Web.Client
                 if (inner is Priveren.Web.Common.CustomException)
 				{
                     //It's in our hands now...
-					Priveren.Web.Common.CustomException ceEx = (Priveren.Web.Common.CustomException)inner;
 					// A CustomException goes to Error.aspx unchanged. Any other exception is
 					// wrapped with the message and stack trace text.
-					Session["LastException"] = ceEx;
+					Session["LastException"] = inner;
 					Server.Transfer("Error.aspx");
 				}
 				else
