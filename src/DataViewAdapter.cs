@@ -32,14 +32,14 @@ namespace Priveren.Web.Client
 
 		public void SortView(int col, string direction)
 		{
-			string sdesc = "DESC";
+			string sortorder = "DESC";
 			// Any direction other than "Ascending" (ignoring case) sorts descending.
 			if (string.Compare(direction, "Ascending", true) == 0)
 			{
-				sdesc = "ASC";
+				sortorder = "ASC";
 			}
 	
-			string sortexp = string.Format("{0} {1}", _view.Table.Columns[col].ColumnName, sdesc);
+			string sortexp = string.Format("{0} {1}", _view.Table.Columns[col].ColumnName, sortorder);
 			_view.Sort = sortexp;
 		}
 

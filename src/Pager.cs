@@ -39,9 +39,9 @@ namespace Priveren.Web.Client
 		
 		private System.Web.UI.Control _boundcontrol;
 		private string _bindcontrol;
-		private int _results = 10;
+		private int _pagerstoshow = 10;
 		private int _resultsperpage = 10;
-		private System.Reflection.PropertyInfo _datasource;
+		private System.Reflection.PropertyInfo _datasourceproperty;
 		private bool _isdatasensitive = true;
 		private System.Web.UI.ITemplate _layout;
 		private LayoutContainer _container;
@@ -181,8 +181,8 @@ namespace Priveren.Web.Client
 		//and google.
 		public int PagersToShow
 		{
-			get {return this._results;}
-			set {this._results = value;}
+			get {return this._pagerstoshow;}
+			set {this._pagerstoshow = value;}
 		}
 		public int TotalResults
 		{
@@ -224,8 +224,8 @@ namespace Priveren.Web.Client
 		}
 	
 		//You can find this property in other overriden controls e.g. HyperLink and Label
-		//The control to bind to is the bloxcontrol
-		//The BoxControl must be one of:
+		//The control to bind to is the BoundControl
+		//The BoundControl must be one of:
 		//a) Some collection control
 		//b) Some collection control inside a PlaceHolder
 		public System.Web.UI.Control BoundControl
@@ -492,11 +492,11 @@ namespace Priveren.Web.Client
 		private void BindParent()
 		{
 			//use reflection to set the data of our property
-			System.Reflection.MethodInfo mfSetStuff = _datasource.GetSetMethod();
+			System.Reflection.MethodInfo mfSetDataSource = _datasourceproperty.GetSetMethod();
 			// DataSource is set through the setter found in SetupDataSource, using the rows
 			// StartRow to ResultsToShow*CurrentPage. Example: page 2 at 10 per page asks for rows
 			// 11 to 20.
-			mfSetStuff.Invoke(this.BoundControl,new object[]{Builder.Adapter.GetPagedData(StartRow,(ResultsToShow*CurrentPage))});
+			mfSetDataSource.Invoke(this.BoundControl,new object[]{Builder.Adapter.GetPagedData(StartRow,(ResultsToShow*CurrentPage))});
 		}
 
 		public void SortData(int col, string dir)
@@ -527,8 +527,8 @@ namespace Priveren.Web.Client
 			//Figure out who called us
 			Type pType			= control.GetType();
 			//is the type registered?
-			this._datasource		= pType.GetProperty("DataSource");
-			if(_datasource == null)
+			this._datasourceproperty		= pType.GetProperty("DataSource");
+			if(_datasourceproperty == null)
 			{
 				throw( new System.NotSupportedException("The Pager control"
 					+ " doesn't support controls that don't contain a datasource"));
@@ -536,18 +536,16 @@ namespace Priveren.Web.Client
 			
 			//What about the dataSOURCE?
 			//Figure out the source
-			object theSource				= datasource;
-
-			this._builder				= Adapters[theSource.GetType()];			
+			this._builder				= Adapters[datasource.GetType()];			
 			if(this._builder == null)
 			{
 				throw(new System.NullReferenceException("There is no adapter installed to handle" +
-					" a datasource of type " + theSource.GetType()));
+					" a datasource of type " + datasource.GetType()));
 			}
 			
 			//Patch - Earlier version of this didn't work for XML but now does!
 			//Need to do this in this function before we calculate TotalPages
-			this._builder.Source			= theSource;
+			this._builder.Source			= datasource;
 
 			TotalResults					= this._builder.Adapter.TotalCount;
 
